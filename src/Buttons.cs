@@ -14,6 +14,7 @@ public class Buttons : MonoBehaviour
     public void StartGame()
     {
         SceneManager.LoadScene("Level1");
+        Time.timeScale = 1;
     }
 
     public void RestartScene()
@@ -38,12 +39,14 @@ public class Buttons : MonoBehaviour
     public void Home()
     {
         SceneManager.LoadScene("Intro");
+        Time.timeScale = 1;
 
     }
     
     public void ShopButton()
     {
         SceneManager.LoadScene("Shop");
+        Time.timeScale = 1;
     }
 
 

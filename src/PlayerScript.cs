@@ -144,6 +144,7 @@ public class PlayerScript : MonoBehaviour {
     public void ShopButton()
     {
         SceneManager.LoadScene("Shop");
+        Time.timeScale = 1;
     }
 
     public void ExitMenu()
