@@ -81,7 +81,7 @@ public class PlayerScript : MonoBehaviour {
             if (lives == 3)
             {
                 Star3.SetActive(true);
-                PlayerLose(); ;
+                PlayerLose();
             }
             
         }
