@@ -20,7 +20,7 @@ public class spawnboms : MonoBehaviour {
         // Stops once the prefab reference is gone.
         while (car)
         {
-            GameObject spawnCar = (GameObject)Instantiate(car, new Vector2(Random.Range(4.0f, 5.0f), 8), Quaternion.identity);
+            Instantiate(car, new Vector2(Random.Range(4.0f, 5.0f), 8), Quaternion.identity);
             yield return new WaitForSeconds(3f);
            
         }
