@@ -44,7 +44,7 @@ public class PlayerScript : MonoBehaviour {
     {
         if (col.gameObject.tag == "Fin")
         {
-            Winner.gameObject.SetActive(true);
+            Winner.SetActive(true);
           
         }
     }
@@ -119,7 +119,7 @@ public class PlayerScript : MonoBehaviour {
         SceneManager.LoadScene(thisScene);
         // Losing or pausing may have left timeScale at 0.
         Time.timeScale = 1;
-        Winner.gameObject.SetActive(false);
+        Winner.SetActive(false);
         MenuLose.SetActive(false);
         police.SetActive(false);
     }
