@@ -19,11 +19,11 @@ public class PlayerScript : MonoBehaviour {
     public GameObject police;
     int nextScene;
     int thisScene;
-    int lives;
+    int hits;
 
     void Start () {
 
-        lives = 0;
+        hits = 0;
         // Build index plus one, so levels must sit in build order; the last level has no next
         // scene.
         nextScene = SceneManager.GetActiveScene().buildIndex + 1;
@@ -69,16 +69,16 @@ public class PlayerScript : MonoBehaviour {
         // Each traffic hit lights one more star; the third ends the round.
         if (collision.gameObject.tag == "Cars")
         {
-            lives++;
-            if(lives == 1)
+            hits++;
+            if(hits == 1)
             {
                 Star1.SetActive(true);
             }
-            if (lives == 2)
+            if (hits == 2)
             {
                 Star2.SetActive(true);
             }
-            if (lives == 3)
+            if (hits == 3)
             {
                 Star3.SetActive(true);
                 PlayerLose();
