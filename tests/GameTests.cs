@@ -8,11 +8,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     readonly StringWriter console = new();
 
-    public JobTests()
+    public GameTests()
     {
         Console.SetOut(console);
         Advertisement.isSupported = true;
